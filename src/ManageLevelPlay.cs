@@ -196,9 +196,9 @@ public class ManageLevelPlay : FWManageLevelPlay
 
         if (FWUtilizeInformation.isOnOffline == 2)
         {
-            // The master sends a mark colour of 0 to the other client, which starts its own fill
+            // The master sends the other client its mark colour, and the other starts its own fill
             // timer when it receives it. The master starts its timer here directly.
-            ptv.RPC("ReceiveMarkColorFromMasterClient", PhotonTargets.Others, (byte)0);
+            ptv.RPC("ReceiveMarkColorFromMasterClient", PhotonTargets.Others, opMarkColor);
             InitInputNumbersTime();
             StartCoroutine("CheckInputNumbersTime");
         }

@@ -1,0 +1,4 @@
+// このゲームの対戦GUI
+public class ManageMatchGui : FWManageMatchGui
+{
+}
