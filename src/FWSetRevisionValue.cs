@@ -9,7 +9,7 @@ public class FWSetRevisionValue : MonoBehaviour
 		// over height as seen on screen.
 		float aspectH;
 		float aspectV;
-		if (FWUtilizeInformation.screenOrientation == ScreenOrientation.Landscape) {
+		if (FWUtilizeInformation.screenOrientation != ScreenOrientation.Landscape) {
 			aspectH = 9.0f;
 			aspectV = 16.0f;
 		} else {

@@ -13,6 +13,8 @@ public class JobTests
 
         Assert.Equal(49, Cells.Length);
         Assert.All(Cells, c => Assert.Equal("", c.tmPro.text));
+        Assert.Equal(new Vector3(54f, 186f, 300f), Cells[0].transform.position);  // 720 / 7 = 102 a cell
+        Assert.Equal(new Vector3(666f, 798f, 300f), Cells[48].transform.position);
         Assert.Equal(49, OpCells.Length);
         Assert.All(OpCells, c => Assert.Equal("", c.tmPro.text));
         Assert.Equal(Enumerable.Range(1, 49), OpCells.Select(c => int.Parse(c.blockNumber)).OrderBy(n => n));
