@@ -66,13 +66,9 @@ public static class Host
             && GameObject.Find("TUBlockBox") == null && collider != null && collider.enabled;
     }
 
-    public static void Wait(double seconds)
+    static void Wait(double seconds)
     {
-        for (long n = (long)Math.Round(seconds / StandInEngine.FrameSeconds); n > 0; n--)
-        {
-            StandInEngine.Step();
-            if (realTime) Thread.Sleep(TimeSpan.FromSeconds(StandInEngine.FrameSeconds));
-        }
+        StandInEngine.Run(seconds, realTime ? () => Thread.Sleep(TimeSpan.FromSeconds(StandInEngine.FrameSeconds)) : (Action)null);
     }
 
     public static string Screen()

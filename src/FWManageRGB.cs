@@ -5,8 +5,6 @@ using System.Collections.Generic;
 public class FWManageRGB
 {
 	private static Dictionary<string, Color> colorDic = new Dictionary<string, Color> {
-		{ "White", Color.white },
-		{ "Black", Color.black },
 		{ "Orange", new Color32 (255, 165, 0, 255) },
 		{ "SkyBlue", new Color32 (135, 206, 235, 255) }
 	};

@@ -4,11 +4,11 @@ using UnityEngine;
 
 namespace Vectrosity
 {
-    public enum LineType { Continuous, Discrete, Points }
+    public enum LineType { Continuous }
 
-    public enum Joins { Fill, Weld, None }
+    public enum Joins { Weld }
 
-    public enum EndCap { Front, Back, Both, Mirror, None }
+    public enum EndCap { Both }
 
     public class VectorLine
     {

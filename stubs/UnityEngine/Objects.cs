@@ -14,7 +14,6 @@ namespace UnityEngine
         public string name
         {
             get { return this is Component c ? c.gameObject.objName : objName; }
-            set { if (this is Component c) c.gameObject.objName = value; else objName = value; }
         }
 
         // Copies the object (children and components, with their field values) into the scene.
@@ -216,7 +215,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return parentTf; } }
-        public int childCount { get { return children.Count; } }
 
         public Vector3 position
         {

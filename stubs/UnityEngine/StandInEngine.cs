@@ -58,12 +58,17 @@ namespace UnityEngine
             pendingKeys.Add(key);
         }
 
-        public static void Run(float seconds)
+        // Frames of 1/30 s for that much game time; the host may act after each.
+        public static void Run(double seconds, Action afterFrame = null)
         {
-            for (long n = (long)Math.Round(seconds / FrameSeconds); n > 0; n--) Step();
+            for (long n = (long)Math.Round(seconds / FrameSeconds); n > 0; n--)
+            {
+                Step();
+                if (afterFrame != null) afterFrame();
+            }
         }
 
-        public static void Step()
+        static void Step()
         {
             frame++;
             keysNow = pendingKeys;

@@ -75,7 +75,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, Landscape, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait, Landscape }
 
     public static class Screen
     {
