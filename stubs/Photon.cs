@@ -84,14 +84,7 @@ public static class PhotonNetwork
         {
             if (a is byte) { writer.Write((byte)0); writer.Write((byte)a); }
             else if (a is int) { writer.Write((byte)1); writer.Write((int)a); }
-            else if (a is string) { writer.Write((byte)2); writer.Write((string)a); }
-            else
-            {
-                var arr = (string[])a;
-                writer.Write((byte)3);
-                writer.Write(arr.Length);
-                foreach (string s in arr) writer.Write(s);
-            }
+            else { writer.Write((byte)2); writer.Write((string)a); }
         }
         writer.Flush();
     }
@@ -109,13 +102,7 @@ public static class PhotonNetwork
                     byte type = r.ReadByte();
                     if (type == 0) args[i] = r.ReadByte();
                     else if (type == 1) args[i] = r.ReadInt32();
-                    else if (type == 2) args[i] = r.ReadString();
-                    else
-                    {
-                        var arr = new string[r.ReadInt32()];
-                        for (int k = 0; k < arr.Length; k++) arr[k] = r.ReadString();
-                        args[i] = arr;
-                    }
+                    else args[i] = r.ReadString();
                 }
                 inbox.Enqueue(Tuple.Create(method, args));
             }

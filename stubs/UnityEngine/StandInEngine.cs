@@ -179,14 +179,7 @@ namespace UnityEngine
 
         static void DestroyNow(Object o)
         {
-            GameObject go = o as GameObject;
-            if (go == null)
-            {
-                var c = (Component)o;
-                c.gameObject.components.Remove(c);
-                Destroyed(c);
-                return;
-            }
+            var go = (GameObject)o;
             if (go.destroyed) return;
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             roots.Remove(go);
