@@ -398,6 +398,7 @@ public class FWManageGui : UnityEngine.MonoBehaviour {
     // Essential.
     public virtual void ReviveGui() {
         HideTouchBlockBox();
+        EnableMainCameraEvent();
         
         // rtComplete and resultPanel are used without null checks here, so they must exist. The
         // other result objects may be missing.
@@ -418,7 +419,7 @@ public class FWManageGui : UnityEngine.MonoBehaviour {
 
     /// <summary>
     /// Opens a result overlay. It blocks touches, turns off camera input, and hides the in-game
-    /// notice and behind-board panels. ReviveGui turns those panels back on.
+    /// notice and behind-board panels. ReviveGui turns all of that back on.
     /// </summary>
     public void ProcessCommonResultView(string pmSound) {
         AudioController.Play(pmSound);

@@ -43,8 +43,8 @@ public class FWManageMatchGui : MonoBehaviour
     protected virtual void Awake()
     {
         fmgi = GetComponent<FWManageGui>();
-        // These four objects are used in Start and the View methods without null checks, so the
-        // scene must contain them. Only MRDraw may be absent in Start.
+        // The panel, MRWin and MRLose are used in Start and the View methods without null checks,
+        // so the scene must contain them. MRDraw may be absent.
         matchResultPanel = GameObject.Find("MatchResultPanel");
         mrWin = GameObject.Find("MRWin");
         mrLose = GameObject.Find("MRLose");
@@ -175,7 +175,10 @@ public class FWManageMatchGui : MonoBehaviour
     public virtual void ViewDraw()
     {
         matchResultPanel.SetActive(true);
-        mrDraw.SetActive(true);
+        if (mrDraw != null)
+        {
+            mrDraw.SetActive(true);
+        }
 
         fmgi.ProcessCommonResultView("Draw");
         SetMRWinLoseCount();

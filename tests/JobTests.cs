@@ -187,6 +187,8 @@ public class JobTests
         Assert.Equal(-165f, GameObject.Find("ReviveButton").transform.localPosition.x);
         Do("click ReviveButton");
         Assert.Equal(15, PlayerPrefs.GetInt("CoinCount"));
+        Assert.True(Camera.main.GetComponent<UICamera>().enabled);
+        Assert.True(Camera.main.GetComponent<tk2dUICamera>().enabled);
         Assert.False(Shown("ResultPanel"));
         Assert.True(Shown("NoticePanel"));
         Mgi.ViewFail();
@@ -306,5 +308,11 @@ public class JobTests
         Assert.True(Shown("MRDraw"));
         match.HideMRAgainButton();
         Assert.False(Shown("MRAgainButton"));
+
+        Load();
+        Mmgi.mrDraw = null;  // a scene without MRDraw
+        Mmgi.ViewDraw();
+        Assert.True(Shown("MatchResultPanel"));
+        Assert.Equal("Wins 0", Label("MRWinCountLabel"));
     }
 }
