@@ -86,97 +86,97 @@ public class FWManageGui : UnityEngine.MonoBehaviour {
 
         tmpGo = UnityEngine.GameObject.Find("NTScoreLabel");
         if(tmpGo != null) {
-            nsl = tmpGo.GetComponent<UILabel>() as UILabel;
+            nsl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTSumScoreLabel");
         if(tmpGo != null) {
-            nssl = tmpGo.GetComponent<UILabel>() as UILabel;
+            nssl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTPlusMinusScoreLabel");
         if(tmpGo != null) {
-            npmsl = tmpGo.GetComponent<UILabel>() as UILabel;
+            npmsl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTTakenTimeLabel");
         if(tmpGo != null) {
-            nttl = tmpGo.GetComponent<UILabel>() as UILabel;
+            nttl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTPlusMinusSecondLabel");
         if(tmpGo != null) {
-            npmsel = tmpGo.GetComponent<UILabel>() as UILabel;
+            npmsel = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTRemainedSecondLabel");
         if(tmpGo != null) {
-            nrsl = tmpGo.GetComponent<UILabel>() as UILabel;
+            nrsl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTPlusMinusRemainedSecondLabel");
         if(tmpGo != null) {
-            npmrsl = tmpGo.GetComponent<UILabel>() as UILabel;
+            npmrsl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTInputGestureCountLabel");
         if(tmpGo != null) {
-            nigcl = tmpGo.GetComponent<UILabel>() as UILabel;
+            nigcl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTRestMoveCountLabel");
         if(tmpGo != null) {
-            nrmcl = tmpGo.GetComponent<UILabel>() as UILabel;
+            nrmcl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTLevelPhaseLabel");
         if(tmpGo != null) {
-            nlpl = tmpGo.GetComponent<UILabel>() as UILabel;
+            nlpl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("NTCoinCountLabel");
         if(tmpGo != null) {
-            nccl = tmpGo.GetComponent<UILabel>() as UILabel;
+            nccl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("RTBestScoreLabel");
         if(tmpGo != null) {
-            rbsl = tmpGo.GetComponent<UILabel>() as UILabel;
+            rbsl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("RTScoreLabel");
         if(tmpGo != null) {
-            rsl = tmpGo.GetComponent<UILabel>() as UILabel;
+            rsl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("RTBestSumScoreLabel");
         if(tmpGo != null) {
-            rbssl = tmpGo.GetComponent<UILabel>() as UILabel;
+            rbssl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("RTSumScoreLabel");
         if(tmpGo != null) {
-            rssl = tmpGo.GetComponent<UILabel>() as UILabel;
+            rssl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("RTBestTakenTimeLabel");
         if(tmpGo != null) {
-            rbttl = tmpGo.GetComponent<UILabel>() as UILabel;
+            rbttl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("RTTakenTimeLabel");
         if(tmpGo != null) {
-            rttl = tmpGo.GetComponent<UILabel>() as UILabel;
+            rttl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("RTInputGestureCountLabel");
         if(tmpGo != null) {
-            rigcl = tmpGo.GetComponent<UILabel>() as UILabel;
+            rigcl = tmpGo.GetComponent<UILabel>();
         }
 
         tmpGo = UnityEngine.GameObject.Find("RTMistakeCountLabel");
         if(tmpGo != null) {
-            rmcl = tmpGo.GetComponent<UILabel>() as UILabel;
+            rmcl = tmpGo.GetComponent<UILabel>();
         }
 
         nrdGo = UnityEngine.GameObject.Find("NTReadyLabel");

@@ -100,13 +100,13 @@ public class FWManageLevelPlay : MonoBehaviour
             // odds.
             if (UnityEngine.Random.Range(1, 3) == 1)
             {
-                meMarkColor = (byte)1;
-                opMarkColor = (byte)2;
+                meMarkColor = 1;
+                opMarkColor = 2;
             }
             else
             {
-                meMarkColor = (byte)2;
-                opMarkColor = (byte)1;
+                meMarkColor = 2;
+                opMarkColor = 1;
             }
         }
         else
@@ -115,24 +115,24 @@ public class FWManageLevelPlay : MonoBehaviour
             {
                 if (UnityEngine.Random.Range(1, 3) == 1)
                 {
-                    meMarkColor = (byte)1;
-                    opMarkColor = (byte)2;
+                    meMarkColor = 1;
+                    opMarkColor = 2;
                 }
                 else
                 {
-                    meMarkColor = (byte)2;
-                    opMarkColor = (byte)1;
+                    meMarkColor = 2;
+                    opMarkColor = 1;
                 }
             }
             else if (PlayerPrefs.GetInt("MarkColor") == 1)
             {
-                meMarkColor = (byte)1;
-                opMarkColor = (byte)2;
+                meMarkColor = 1;
+                opMarkColor = 2;
             }
             else
             {
-                meMarkColor = (byte)2;
-                opMarkColor = (byte)1;
+                meMarkColor = 2;
+                opMarkColor = 1;
             }
         }
     }
@@ -146,13 +146,13 @@ public class FWManageLevelPlay : MonoBehaviour
     {
         if (pMc == 1)
         {
-            meMarkColor = (byte)1;
-            opMarkColor = (byte)2;
+            meMarkColor = 1;
+            opMarkColor = 2;
         }
         else
         {
-            meMarkColor = (byte)2;
-            opMarkColor = (byte)1;
+            meMarkColor = 2;
+            opMarkColor = 1;
         }
     }
 
