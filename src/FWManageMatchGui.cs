@@ -51,55 +51,55 @@ public class FWManageMatchGui : MonoBehaviour
         mrDraw = GameObject.Find("MRDraw");
 
         // The remaining HUD parts are optional; each stays null when its object is not found.
-        GameObject _ce = GameObject.Find("MNInstructionLabel");
-        if (_ce != null)
+        GameObject tmpGo = GameObject.Find("MNInstructionLabel");
+        if (tmpGo != null)
         {
-            misl = _ce.GetComponent<UILabel>();
+            misl = tmpGo.GetComponent<UILabel>();
         }
-        _ce = GameObject.Find("MNMeWinCountLabel");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNMeWinCountLabel");
+        if (tmpGo != null)
         {
-            mmwcl = _ce.GetComponent<UILabel>();
+            mmwcl = tmpGo.GetComponent<UILabel>();
         }
-        _ce = GameObject.Find("MNOpWinCountLabel");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNOpWinCountLabel");
+        if (tmpGo != null)
         {
-            mowcl = _ce.GetComponent<UILabel>();
+            mowcl = tmpGo.GetComponent<UILabel>();
         }
-        _ce = GameObject.Find("MNMeScoreLabel");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNMeScoreLabel");
+        if (tmpGo != null)
         {
-            mmsl = _ce.GetComponent<UILabel>();
+            mmsl = tmpGo.GetComponent<UILabel>();
         }
-        _ce = GameObject.Find("MNMeLabel");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNMeLabel");
+        if (tmpGo != null)
         {
-            mml = _ce.GetComponent<UILabel>();
+            mml = tmpGo.GetComponent<UILabel>();
         }
-        _ce = GameObject.Find("MNOpScoreLabel");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNOpScoreLabel");
+        if (tmpGo != null)
         {
-            mosl = _ce.GetComponent<UILabel>();
+            mosl = tmpGo.GetComponent<UILabel>();
         }
-        _ce = GameObject.Find("MNOpLabel");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNOpLabel");
+        if (tmpGo != null)
         {
-            mol = _ce.GetComponent<UILabel>();
+            mol = tmpGo.GetComponent<UILabel>();
         }
-        _ce = GameObject.Find("MNMeMarkSprite");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNMeMarkSprite");
+        if (tmpGo != null)
         {
-            mmms = _ce.GetComponent<UISprite>();
+            mmms = tmpGo.GetComponent<UISprite>();
         }
-        _ce = GameObject.Find("MNOpMarkSprite");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNOpMarkSprite");
+        if (tmpGo != null)
         {
-            moms = _ce.GetComponent<UISprite>();
+            moms = tmpGo.GetComponent<UISprite>();
         }
-        _ce = GameObject.Find("MNTurnSignSprite");
-        if (_ce != null)
+        tmpGo = GameObject.Find("MNTurnSignSprite");
+        if (tmpGo != null)
         {
-            mtss = _ce.GetComponent<UISprite>();
+            mtss = tmpGo.GetComponent<UISprite>();
         }
     }
 
@@ -189,10 +189,10 @@ public class FWManageMatchGui : MonoBehaviour
     {
         // Appends the count to the label's current text. Calling this twice on the same label
         // appends twice.
-        UILabel _mrwclL = GameObject.Find("MRWinCountLabel").GetComponent<UILabel>();
-        _mrwclL.text = _mrwclL.text + FWUtilizeInformation.winCount;
-        UILabel _mrlclL = GameObject.Find("MRLoseCountLabel").GetComponent<UILabel>();
-        _mrlclL.text = _mrlclL.text + FWUtilizeInformation.loseCount;
+        UILabel mrwcl = GameObject.Find("MRWinCountLabel").GetComponent<UILabel>();
+        mrwcl.text = mrwcl.text + FWUtilizeInformation.winCount;
+        UILabel mrlcl = GameObject.Find("MRLoseCountLabel").GetComponent<UILabel>();
+        mrlcl.text = mrlcl.text + FWUtilizeInformation.loseCount;
     }
 
 
@@ -201,10 +201,10 @@ public class FWManageMatchGui : MonoBehaviour
     /// </summary>
     public void HideMRAgainButton()
     {
-        GameObject _ce = GameObject.Find("MRAgainButton");
-        if (_ce != null)
+        GameObject mrab = GameObject.Find("MRAgainButton");
+        if (mrab != null)
         {
-            _ce.SetActive(false);
+            mrab.SetActive(false);
         }
     }
 
