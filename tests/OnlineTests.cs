@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J5: the online rules as ManageLevelPlay and NWCheckOnlineState join them, with no network; the other
+// The online rules as ManageLevelPlay and NWCheckOnlineState join them, with no network; the other
 // player's calls arrive as its RPCs would, on the [PunRPC] methods of LevelManager.
 public class OnlineTests
 {
@@ -13,7 +13,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J5_ReadyIsSynchronisedWhoeverFinishesFirst()
+    public void ReadyIsSynchronisedWhoeverFinishesFirst()
     {
         Load(online: true, master: true);
         Do("wait 3", "click AutoInputButton");
@@ -44,7 +44,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J5_TimersFillTheBoardAndPickANumberAtZero()
+    public void TimersFillTheBoardAndPickANumberAtZero()
     {
         Load(level: 3, online: true, master: true);
         Do("wait 149");
@@ -63,7 +63,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void J5_TheOtherPlayersClickIsAppliedOnBothBoards()
+    public void TheOtherPlayersClickIsAppliedOnBothBoards()
     {
         Load(online: true, master: true);
         Do("wait 3", "click AutoInputButton");

@@ -3,11 +3,11 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// One test a job of ../shared/JOBS.md, through the LevelScene as the example host runs it.
-public class JobTests
+// One test for each thing the level play does, through the LevelScene as the example host runs it.
+public class LevelPlayTests
 {
     [Fact]
-    public void J1_LevelStartLaysOutBothBoardsAndRunsTheIntro()
+    public void LevelStartLaysOutBothBoardsAndRunsTheIntro()
     {
         string printed = Printed(() => Load(level: 2));
 
@@ -36,7 +36,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_BoardEntryNumbersClicksAndAutoInputFillsTheRest()
+    public void BoardEntryNumbersClicksAndAutoInputFillsTheRest()
     {
         Load();
         Assert.Contains("reaches nothing", Host.Execute("cell 0"));  // the touch block box covers the board
@@ -58,7 +58,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_ATurnMarksBothBoardsAndTheComputerAnswers()
+    public void ATurnMarksBothBoardsAndTheComputerAnswers()
     {
         Load();
         Do("wait 3", "click AutoInputButton", "wait 1.1");
@@ -94,7 +94,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_MatchEndsInAWinOrALossWithItsPanelAndPrefs()
+    public void MatchEndsInAWinOrALossWithItsPanelAndPrefs()
     {
         Load(prefs: () => { PlayerPrefs.SetInt("Section1Grade1OpenedStep", 1); PlayerPrefs.SetInt("Section1Grade1OpenedLevel", 1); });
         FillByClicks(Enumerable.Range(0, 25));
@@ -124,7 +124,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_SystemButtonPausesAndTheConfirmButtonsLeaveOrResume()
+    public void SystemButtonPausesAndTheConfirmButtonsLeaveOrResume()
     {
         Load();
         Do("wait 3");
@@ -162,7 +162,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_ResultButtonsPlayAgainGoOnReviveAndShowTheLeaderboard()
+    public void ResultButtonsPlayAgainGoOnReviveAndShowTheLeaderboard()
     {
         Load();
         Mlp.CompleteLevel();
@@ -203,7 +203,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_TestKeysLoadTheLevelBeforeOrAfter()
+    public void TestKeysLoadTheLevelBeforeOrAfter()
     {
         Load(level: 2);
         Do("key .");
@@ -219,7 +219,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_SceneBackgroundsAdMoviePanelAndFireworks()
+    public void SceneBackgroundsAdMoviePanelAndFireworks()
     {
         Load();
         UISprite nlp = GameObject.Find("NLPBackground").GetComponent<UISprite>();
@@ -241,7 +241,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_FrameworkCallsUpdateTheHud()
+    public void FrameworkCallsUpdateTheHud()
     {
         Load();
         ManageGui gui = Mgi;
